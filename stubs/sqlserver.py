@@ -42,7 +42,7 @@ def serve(c):
         else:
             if kind == 1:  # SQL batch
                 sent, out = [body.decode('utf-16le')], DONE
-            else:  # RPC sp_executesql: statement, declaration, then each value
+            else:  # RPC sp_executesql: statement (no name), declaration, then each value
                 i, values = 6, []
                 while i < len(body):
                     n = body[i] * 2 + 1
