@@ -52,7 +52,7 @@ namespace RMH.APP.ForceInstallTables
                     // Raises the level only when it is below 90, so a database already at 90 or
                     // higher is never lowered. This runs before the transaction begins because
                     // sp_dbcmptlevel is not allowed inside a user transaction.
-                    System.Data.SqlClient.SqlCommand cmd = new System.Data.SqlClient.SqlCommand(@"DECLARE @dbname nvarchar(128) SELECT @dbname = db_name() if (SELECT compatibility_level FROM sys.databases WHERE [name] = @dbname) < 90 EXEC sp_dbcmptlevel @dbname, 90", cn);
+                    SqlCommand cmd = new SqlCommand(@"DECLARE @dbname nvarchar(128) SELECT @dbname = db_name() if (SELECT compatibility_level FROM sys.databases WHERE [name] = @dbname) < 90 EXEC sp_dbcmptlevel @dbname, 90", cn);
                     cmd.ExecuteNonQuery();
                     // Every install script and the version stamp share this one transaction, so a
                     // failure in any script rolls back all of them and no version is recorded.
