@@ -1,7 +1,6 @@
 namespace RMH.APP.ForceInstallTables
 {
     using System;
-    using System.Collections.Generic;
     using System.Data.SqlClient;
     using System.IO;
     using System.Reflection;
@@ -60,8 +59,7 @@ namespace RMH.APP.ForceInstallTables
 
                     var clientDb = BusinessRule.DbAdm;
                     var da = new DataAccess(cn.ConnectionString);
-                    IEnumerable<AppDb.AppDbAction> acts = clientDb.GetActionList_Install();
-                    foreach (var act in acts)
+                    foreach (var act in clientDb.GetActionList_Install())
                     {
                         DbAction.ExecuteScript(act.Command, tr);
                         Console.Write(".");
