@@ -8,7 +8,6 @@ namespace RMH.APP.ForceInstallTables
     using RMH.APP.Admin.Core;
     using RMH.APP.Resources;
     using RMH.POP.BO;
-    using RMH.RMS.AddOn;
     using RMH.RMSPOP.Common;
 
     using RetailHero.POS.Core.Shared.Service.Logging;
