@@ -29,7 +29,7 @@ namespace RMH.APP.ForceInstallTables
 
                 // The first argument, when present and not blank, overrides the configured
                 // connection string. Any extra arguments are ignored.
-                if (!(args.Length < 1)) 
+                if (args.Length > 0)
                 {
                     connStr = args[0];    
                 }
